@@ -164,6 +164,7 @@ public class MainMenuController : MonoBehaviour
 
     IEnumerator showProgress()
     {
+        counter = 0;
         while (!LoadingProgress.isDone)
         {
             // The bar is driven by a frame counter, not by LoadingProgress.progress. It moves 0.5
@@ -184,8 +185,6 @@ public class MainMenuController : MonoBehaviour
             }
             yield return null;
         }
-        // counter is a field that is never reset, so a second load in the same menu starts the bar
-        // where the last one stopped.
         counter = 100;
     }
 

@@ -109,6 +109,15 @@ public class MainMenuControllerTests : IDisposable
     }
 
     [Fact]
+    public void SecondLoadStartsItsBarFromZero()
+    {
+        menu.LoadSurvival();
+        Play(4);
+        menu.LoadLevel(0);
+        Assert.Equal(0, menu.ImageToFill.fillAmount);
+    }
+
+    [Fact]
     public void RateAsksForTheAppsStorePage()
     {
         menu.Rate();
