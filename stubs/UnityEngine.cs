@@ -1,6 +1,5 @@
-// Stand-in for the Unity engine and its UI module, with only the members that the menu calls. It is
-// not Unity: MonoBehaviour.PlayFrame plays one frame of the player loop, PlayerPrefs are kept in
-// memory, and a scene load is only a span of game time after which Application.loadedLevel changes.
+// Stand-in for the Unity engine and its UI module: only the members that the menu calls. PlayerPrefs
+// are kept in memory, and a scene load is a span of game time, then Application.loadedLevel changes.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -10,7 +9,7 @@ namespace UnityEngine
 {
     public class Object
     {
-        // Takes a behaviour out of the player loop at once: no more frames, invokes or coroutines.
+        // Takes a behaviour out of the player loop at once.
         public static void Destroy(Object obj) => MonoBehaviour.live.Remove(obj as MonoBehaviour);
     }
 
@@ -91,11 +90,11 @@ namespace UnityEngine
         public void SetActive(bool value) => activeSelf = value;
     }
 
-    public class AudioClip : Object
+    public class AudioClip
     {
     }
 
-    public class AudioSource : Object
+    public class AudioSource
     {
         // The clips that PlayOneShot played, in order.
         public readonly List<AudioClip> played = new List<AudioClip>();
@@ -124,7 +123,7 @@ namespace UnityEngine
         const double LoadSeconds = 3;
         static AsyncOperation loading;
 
-        // The device's network: reachable unless a caller takes it off.
+        // Settable, as the device's stand-in.
         public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 
         // The address that OpenURL was last asked to open.
